@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static BaseData;
-using static GameControl;
 using Random = UnityEngine.Random;
 
 public class Data_前进波数限制 : MonoBehaviour

@@ -248,11 +248,11 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 				data_子弹主属性.判断_当前方向 = Data_主属性.判断_当前方向;
 				if (Data_主属性.判断_当前目标 == null)
 				{
-					if (num2 == -1 && Data_主属性.判断_行 + 1 < 1)
+					if (num2 == -1 && Data_主属性.判断_行 - 1 < 1)
 					{
 						num2 = 0;
 					}
-					if (num2 == 1 && Data_主属性.判断_行 - 1 > Mannger_游戏管理器.GetMannger.最大行数)
+					if (num2 == 1 && Data_主属性.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
 					{
 						num2 = 0;
 					}
@@ -272,11 +272,11 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 				}
 				else if (Data_主属性.判断_当前目标 != null)
 				{
-					if (num2 == -1 && Data_主属性.判断_当前目标.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
+					if (num2 == 1 && Data_主属性.判断_当前目标.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
 					{
 						num2 = 0;
 					}
-					if (num2 == 1 && Data_主属性.判断_当前目标.判断_行 - 1 < 1)
+					if (num2 == -1 && Data_主属性.判断_当前目标.判断_行 - 1 < 1)
 					{
 						num2 = 0;
 					}
