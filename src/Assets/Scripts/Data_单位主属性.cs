@@ -87,7 +87,7 @@ public class Data_单位主属性 : MonoBehaviour
                 状态_计时.Remove(状态);
             }
         }
-        // 击退
+        // 击退：以每秒 10 的速度沿击退方向移动，直到用完击退距离
         if (击退_击退距离 > 0)
         {
             float 位移 = 10f * 时间;
