@@ -24,10 +24,11 @@ public class 行为测试
     {
         场景.新建();
         AI_豌豆射手ai 豌豆射手 = 场景.豌豆射手(2, 0);
+        豌豆射手.Data_主属性.属性修正_伤害值 = 1.5f;
         场景.僵尸(2, 5);
         string 声音 = 录音(() => 场景.运行(2.8f));
         Data_子弹主属性 豌豆 = Assert.Single(Object.FindObjectsOfType<Data_子弹主属性>());
-        Assert.Equal((0, 2, 12f, 1.2f, 1f), (豌豆.判断_阵营, 豌豆.判断_行, 豌豆.移动_移动速度, 豌豆.判断_高度, 豌豆.transform.position.x));
+        Assert.Equal((0, 2, 30f, 12f, 1.2f, 1f), (豌豆.判断_阵营, 豌豆.判断_行, 豌豆.攻击_伤害值, 豌豆.移动_移动速度, 豌豆.判断_高度, 豌豆.transform.position.x));
         Assert.Equal((1f, 0f), (豌豆.移动_方向.x, 豌豆.移动_方向.y));
         Assert.Contains("豌豆射手_发射", 声音);
         Assert.Equal("stand", 豌豆射手.Data_主属性.状态机_状态);
@@ -70,9 +71,10 @@ public class 行为测试
         场景.运行(1f);
         Assert.Equal(7f, 僵尸.transform.position.x, 3);
         Assert.False(僵尸.特征_无法移动);
+        骑士豌豆.Data_主属性.属性修正_伤害值 = 1.5f;
         场景.运行(1.4f);
         Data_子弹主属性 豌豆 = Assert.Single(Object.FindObjectsOfType<Data_子弹主属性>());
-        Assert.Equal((4, 16f, 1f), (豌豆.判断_行, 豌豆.移动_移动速度, 豌豆.移动_方向.x));
+        Assert.Equal((4, 30f, 16f, 1f), (豌豆.判断_行, 豌豆.攻击_伤害值, 豌豆.移动_移动速度, 豌豆.移动_方向.x));
     }
 
     [Fact]
@@ -112,6 +114,11 @@ public class 行为测试
         Assert.Equal((280f, 280f, 300f), (本行植物.生命值_当前值, 邻行植物.生命值_当前值, 远行植物.生命值_当前值));
         Assert.True(本行植物.特征_无法攻击 && 邻行植物.特征_无法攻击);
         Assert.Equal(2, 声音.Split("履带车_放电").Length - 1);
+        // 电弧从发射点指向植物身高处，长度（3.8 为一倍）恰好到达那里
+        Transform[] 电弧 = Array.FindAll(Object.FindObjectsOfType<Transform>(), 物体 => 物体.gameObject.name == "电弧");
+        Assert.Equal(2, 电弧.Length);
+        Assert.All(电弧, 弧 => Assert.Contains(new[] { 本行植物, 邻行植物 }, 植物 =>
+            Vector2.Distance(弧.position + 弧.up * (弧.localScale.y * 3.8f), 植物.transform.position + new Vector3(0, 1.5f, 0)) < 0.01f));
     }
 
     [Fact]

@@ -173,12 +173,15 @@ public class 规则测试
     {
         场景.新建();
         AI_Z科技磁暴履带车ai 履带车 = 场景.磁暴履带车(2, 6);
+        场景.单位("植物", 0, 2, 5, 300);
         场景.运行(0.02f);
         string 声音 = 行为测试.录音(() => 输出.输出_伤害(null, 履带车.gameObject, 500, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战));
         Assert.Contains("履带车_金属受击", 声音);
         场景.运行(0.02f);
         Assert.Equal(1, 履带车.Data_主属性.Data_Arm.armature.GetSlot("身体").displayIndex);
         履带车.Data_主属性.生命值_当前值 = 100;
+        // 倒下时攻击已就绪、植物仍在范围内，也不再回到攻击
+        履带车.Data_主属性.攻击_间隔 = 履带车.Data_主属性.攻击_间隔上限;
         声音 = 行为测试.录音(() => 场景.运行(0.02f));
         Assert.Contains("履带车_爆炸", 声音);
         Assert.Equal(2, Object.FindObjectsOfType<Data_掉落物主属性>().Length);

@@ -301,7 +301,7 @@ public class AI_骑士豌豆ai : MonoBehaviour
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                 Data_子弹主属性 bulletData = Object.Instantiate(物体_子弹, base.transform.position + new Vector3((float)Data_主属性.判断_当前方向 * 1f, 0f, 0f), Quaternion.identity).GetComponent<Data_子弹主属性>();
                 bulletData.判断_阵营 = Data_主属性.判断_阵营;
-                bulletData.攻击_伤害值 = Data_主属性.攻击_伤害值;
+                bulletData.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
                 bulletData.判断_行 = Data_主属性.判断_行;
                 bulletData.生命值_上限值 = 1f;
                 bulletData.生命值_当前值 = 1f;

@@ -238,7 +238,7 @@ public class AI_Z科技磁暴履带车ai : MonoBehaviour
         }
 
         // 目标判断 攻击范围
-        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.生命值_当前值 > 0)
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.生命值_当前值 > Data_主属性.生命值_临界值)
         {
             List<Data_单位主属性> 目标集_数据 = new List<Data_单位主属性>();
             if (Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行) != null)
@@ -433,7 +433,7 @@ public class AI_Z科技磁暴履带车ai : MonoBehaviour
                             // 生成子弹
                             GameObject 子弹_数据1 = Instantiate(物体_子弹, transform.position + new Vector3(0, 2.6f * Data_主属性.属性修正_尺寸, 0), Quaternion.identity);
                             子弹_数据1.transform.up = (目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0) - (transform.position + new Vector3(0, 2.6f * Data_主属性.属性修正_尺寸, 0))).normalized;
-                            子弹_数据1.transform.localScale = new Vector3(1, Vector2.Distance(目标集_数据[i].transform.position, (transform.position + new Vector3(0, 2.6f * Data_主属性.属性修正_尺寸, 0))) / 3.8f, 1);
+                            子弹_数据1.transform.localScale = new Vector3(1, Vector2.Distance(目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0), (transform.position + new Vector3(0, 2.6f * Data_主属性.属性修正_尺寸, 0))) / 3.8f, 1);
 
                             // 生成特效
                             GameObject 特效_数据1 = Instantiate(物体_特效, 目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0), Quaternion.identity);

@@ -173,7 +173,7 @@ public class AI_豌豆射手ai : MonoBehaviour
 				GameObject go = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.判断_当前方向 * 1, 0, 0), Quaternion.identity);
 				Data_子弹主属性 项目 = go.transform.GetComponent<Data_子弹主属性>();
 				项目.判断_阵营 = Data_主属性.判断_阵营;
-				项目.攻击_伤害值 = Data_主属性.攻击_伤害值;
+				项目.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
 				项目.判断_行 = Data_主属性.判断_行;
 				项目.生命值_上限值 = 1f;
 				项目.生命值_当前值 = 1f;
