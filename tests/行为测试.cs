@@ -118,7 +118,7 @@ public class 行为测试
         Transform[] 电弧 = Array.FindAll(Object.FindObjectsOfType<Transform>(), 物体 => 物体.gameObject.name == "电弧");
         Assert.Equal(2, 电弧.Length);
         Assert.All(电弧, 弧 => Assert.Contains(new[] { 本行植物, 邻行植物 }, 植物 =>
-            Vector2.Distance(弧.position + 弧.up * (弧.localScale.y * 3.8f), 植物.transform.position + new Vector3(0, 1.5f, 0)) < 0.01f));
+            Vector2.Distance(弧.position + 弧.up * (弧.localScale.y * 3.8f), 植物.transform.position + new Vector3(0, 植物.判断_身高, 0)) < 0.01f));
     }
 
     [Fact]
