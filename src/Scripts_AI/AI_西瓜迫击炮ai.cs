@@ -16,12 +16,12 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 
 	private void Start()
 	{
-		Mannger_游戏管理器 getMannger = Mannger_游戏管理器.GetMannger;
-		InvokeRepeating("行动_目标集判断", getMannger.检测_时间点, getMannger.检测_时间间隔);
-		getMannger.检测_时间点 += Time.deltaTime;
-		if (getMannger.检测_时间点 > getMannger.检测_时间上限)
+		Mannger_游戏管理器 游戏管理器 = Mannger_游戏管理器.GetMannger;
+		InvokeRepeating("行动_目标集判断", 游戏管理器.检测_时间点, 游戏管理器.检测_时间间隔);
+		游戏管理器.检测_时间点 += Time.deltaTime;
+		if (游戏管理器.检测_时间点 > 游戏管理器.检测_时间上限)
 		{
-			getMannger.检测_时间点 = 0f;
+			游戏管理器.检测_时间点 = 0f;
 		}
 		Data_主属性.状态机_状态 = "stand";
 		Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
@@ -46,7 +46,7 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 
 	private void 行动_层更新()
 	{
-		Data_主属性.Data_Arm.GetComponent<SortingGroup>().sortingOrder = (int)(base.transform.position.y * -100f);
+		Data_主属性.Data_Arm.GetComponent<SortingGroup>().sortingOrder = (int)(transform.position.y * -100f);
 	}
 
 	private void 行动_动画更新()
@@ -85,8 +85,7 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 		{
 			Data_主属性.攻击_间隔 += Time.deltaTime * Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_攻击速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度;
 		}
-		string text = Data_主属性.状态机_状态;
-		if (text == "attack" && Data_主属性.特征_无法攻击)
+		if (Data_主属性.状态机_状态 == "attack" && Data_主属性.特征_无法攻击)
 		{
 			状态机_当前动画 = "";
 			Data_主属性.状态机_状态 = "stand";
@@ -112,7 +111,7 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 			}
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (!(list[i] != null))
+				if (list[i] == null)
 				{
 					continue;
 				}
@@ -164,20 +163,20 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 		}
 		if (Data_主属性.判断_当前方向 > 0f)
 		{
-			if (!(data.transform.position.x >= base.transform.position.x))
+			if (!(data.transform.position.x >= transform.position.x))
 			{
 				return false;
 			}
 		}
-		else if (!(data.transform.position.x <= base.transform.position.x))
+		else if (!(data.transform.position.x <= transform.position.x))
 		{
 			return false;
 		}
-		if (!(Vector2.Distance(base.transform.position, data.transform.position) <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
+		if (!(Vector2.Distance(transform.position, data.transform.position) <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
 		{
 			return false;
 		}
-		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度))
+		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度))
 		{
 			return false;
 		}
@@ -204,20 +203,20 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 		}
 		if (Data_主属性.判断_当前方向 > 0f)
 		{
-			if (!(data.transform.position.x >= base.transform.position.x))
+			if (!(data.transform.position.x >= transform.position.x))
 			{
 				return false;
 			}
 		}
-		else if (!(data.transform.position.x <= base.transform.position.x))
+		else if (!(data.transform.position.x <= transform.position.x))
 		{
 			return false;
 		}
-		if (!(Vector2.Distance(base.transform.position, data.transform.position) <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || Mathf.Abs(data.判断_行 - Data_主属性.判断_行) > 1)
+		if (!(Vector2.Distance(transform.position, data.transform.position) <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || Mathf.Abs(data.判断_行 - Data_主属性.判断_行) > 1)
 		{
 			return false;
 		}
-		if (Data_主属性.判断_当前目标 != null && !Data_主属性.判断_当前目标.判断_障碍物 && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度))
+		if (Data_主属性.判断_当前目标 != null && !Data_主属性.判断_当前目标.判断_障碍物 && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度))
 		{
 			return false;
 		}
@@ -230,69 +229,69 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 		{
 		case "ATTACK":
 		{
-			float num = transform.position.x + Data_主属性.判断_当前方向 * 10f;
+			float 落点_X = transform.position.x + Data_主属性.判断_当前方向 * 10f;
 			Data_主属性.攻击_间隔 = Random.Range(-0.2f, 0.2f);
 			输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject gameObject = Instantiate(物体_子弹, transform.position + new Vector3(0f, 0f, 0f), Quaternion.identity);
-				Data_子弹主属性 data_子弹主属性 = gameObject.transform.GetComponent<Data_子弹主属性>();
+				GameObject 子弹 = Instantiate(物体_子弹, transform.position, Quaternion.identity);
+				Data_子弹主属性 data_子弹主属性 = 子弹.transform.GetComponent<Data_子弹主属性>();
 				data_子弹主属性.判断_阵营 = Data_主属性.判断_阵营;
 				data_子弹主属性.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
 				data_子弹主属性.生命值_上限值 = 1f;
 				data_子弹主属性.生命值_当前值 = 1f;
-				int num2 = Random.Range(-1, 2);
+				int 行_偏移 = Random.Range(-1, 2);
 				data_子弹主属性.判断_速度倍率 = Random.Range(0.8f, 1.2f);
 				data_子弹主属性.判断_高度 = 2.4f * Data_主属性.属性修正_尺寸;
 				data_子弹主属性.移动_高度速度 = 30f - data_子弹主属性.判断_高度;
 				data_子弹主属性.判断_当前方向 = Data_主属性.判断_当前方向;
 				if (Data_主属性.判断_当前目标 == null)
 				{
-					if (num2 == -1 && Data_主属性.判断_行 - 1 < 1)
+					if (行_偏移 == -1 && Data_主属性.判断_行 - 1 < 1)
 					{
-						num2 = 0;
+						行_偏移 = 0;
 					}
-					if (num2 == 1 && Data_主属性.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
+					if (行_偏移 == 1 && Data_主属性.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
 					{
-						num2 = 0;
+						行_偏移 = 0;
 					}
-					data_子弹主属性.判断_行 = Data_主属性.判断_行 + num2;
-					num = Data_主属性.transform.position.x + Random.Range(-3f, 3f);
-					float num3 = Data_主属性.transform.position.y;
-					if (num2 == -1)
+					data_子弹主属性.判断_行 = Data_主属性.判断_行 + 行_偏移;
+					落点_X = Data_主属性.transform.position.x + Random.Range(-3f, 3f);
+					float 落点_Y = Data_主属性.transform.position.y;
+					if (行_偏移 == -1)
 					{
-						num3 = Data_主属性.transform.position.y - 2.5f;
+						落点_Y = Data_主属性.transform.position.y - 2.5f;
 					}
-					if (num2 == 1)
+					if (行_偏移 == 1)
 					{
-						num3 = Data_主属性.transform.position.y + 3f;
+						落点_Y = Data_主属性.transform.position.y + 3f;
 					}
-					data_子弹主属性.移动_移动速度 = Mathf.Abs(data_子弹主属性.transform.position.x - num) * 0.95f * data_子弹主属性.判断_速度倍率;
-					data_子弹主属性.移动_方向 = new Vector3(Data_主属性.判断_当前方向, (Data_主属性.transform.position.y - base.transform.position.y + (num3 - Data_主属性.transform.position.y)) / data_子弹主属性.移动_移动速度 * data_子弹主属性.判断_速度倍率, 0f);
+					data_子弹主属性.移动_移动速度 = Mathf.Abs(data_子弹主属性.transform.position.x - 落点_X) * 0.95f * data_子弹主属性.判断_速度倍率;
+					data_子弹主属性.移动_方向 = new Vector3(Data_主属性.判断_当前方向, (Data_主属性.transform.position.y - transform.position.y + (落点_Y - Data_主属性.transform.position.y)) / data_子弹主属性.移动_移动速度 * data_子弹主属性.判断_速度倍率, 0f);
 				}
-				else if (Data_主属性.判断_当前目标 != null)
+				else
 				{
-					if (num2 == 1 && Data_主属性.判断_当前目标.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
+					if (行_偏移 == 1 && Data_主属性.判断_当前目标.判断_行 + 1 > Mannger_游戏管理器.GetMannger.最大行数)
 					{
-						num2 = 0;
+						行_偏移 = 0;
 					}
-					if (num2 == -1 && Data_主属性.判断_当前目标.判断_行 - 1 < 1)
+					if (行_偏移 == -1 && Data_主属性.判断_当前目标.判断_行 - 1 < 1)
 					{
-						num2 = 0;
+						行_偏移 = 0;
 					}
-					data_子弹主属性.判断_行 = Data_主属性.判断_当前目标.判断_行 + num2;
-					num = Data_主属性.判断_当前目标.transform.position.x + Random.Range(-3f, 3f);
-					float num4 = Data_主属性.判断_当前目标.transform.position.y;
-					if (num2 == -1)
+					data_子弹主属性.判断_行 = Data_主属性.判断_当前目标.判断_行 + 行_偏移;
+					落点_X = Data_主属性.判断_当前目标.transform.position.x + Random.Range(-3f, 3f);
+					float 落点_Y = Data_主属性.判断_当前目标.transform.position.y;
+					if (行_偏移 == -1)
 					{
-						num4 = Data_主属性.判断_当前目标.transform.position.y - 2.5f;
+						落点_Y = Data_主属性.判断_当前目标.transform.position.y - 2.5f;
 					}
-					if (num2 == 1)
+					if (行_偏移 == 1)
 					{
-						num4 = Data_主属性.判断_当前目标.transform.position.y + 3f;
+						落点_Y = Data_主属性.判断_当前目标.transform.position.y + 3f;
 					}
-					data_子弹主属性.移动_移动速度 = Mathf.Abs(data_子弹主属性.transform.position.x - num) * 0.95f * data_子弹主属性.判断_速度倍率;
-					data_子弹主属性.移动_方向 = new Vector3(Data_主属性.判断_当前方向, (Data_主属性.判断_当前目标.transform.position.y - base.transform.position.y + (num4 - Data_主属性.判断_当前目标.transform.position.y)) / data_子弹主属性.移动_移动速度 * data_子弹主属性.判断_速度倍率, 0f);
+					data_子弹主属性.移动_移动速度 = Mathf.Abs(data_子弹主属性.transform.position.x - 落点_X) * 0.95f * data_子弹主属性.判断_速度倍率;
+					data_子弹主属性.移动_方向 = new Vector3(Data_主属性.判断_当前方向, (Data_主属性.判断_当前目标.transform.position.y - transform.position.y + (落点_Y - Data_主属性.判断_当前目标.transform.position.y)) / data_子弹主属性.移动_移动速度 * data_子弹主属性.判断_速度倍率, 0f);
 				}
 				data_子弹主属性.碰撞_碰撞箱上位置 = data_子弹主属性.transform.position.x;
 				data_子弹主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
@@ -303,7 +302,7 @@ public class AI_西瓜迫击炮ai : MonoBehaviour
 			Data_主属性.状态机_状态 = "stand";
 			break;
 		case "DEATH":
-			Destroy(this.gameObject);
+			Destroy(gameObject);
 			break;
 		}
 	}
