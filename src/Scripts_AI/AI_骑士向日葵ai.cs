@@ -59,19 +59,19 @@ public class AI_骑士向日葵ai : MonoBehaviour
         }
         if (Data_主属性.生命值_当前值 <= 0f)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 
     private void 行动_层更新()
     {
-        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(base.transform.position.y * -100f);
-        盾牌标识.sortingOrder = (int)(base.transform.position.y * -100f);
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * -100f);
+        盾牌标识.sortingOrder = (int)(transform.position.y * -100f);
     }
 
     private void 行动_动画更新()
     {
-        Data_主属性.transform.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+        Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
         Data_主属性.Data_Arm.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度);
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
@@ -155,7 +155,7 @@ public class AI_骑士向日葵ai : MonoBehaviour
                 }
             }
             盾牌数字.text = Data_主属性.状态_骑士向日葵BUFF.ToString();
-            盾牌数字.transform.localScale = new Vector3((float)Data_主属性.判断_当前方向 * 0.02f, 0.02f, 0.02f);
+            盾牌数字.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * 0.02f, 0.02f, 0.02f);
         }
     }
 
@@ -182,26 +182,26 @@ public class AI_骑士向日葵ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 0 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.近战 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
         if (Data_主属性.判断_当前方向 > 0f)
         {
-            if (!(data.transform.position.x >= base.transform.position.x))
+            if (!(data.transform.position.x >= transform.position.x))
             {
                 return false;
             }
         }
-        else if (!(data.transform.position.x <= base.transform.position.x))
+        else if (!(data.transform.position.x <= transform.position.x))
         {
             return false;
         }
-        if (!(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
+        if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
         {
             return false;
         }
-        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 < Mathf.Abs(base.transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度))
+        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 < Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度))
         {
             return false;
         }
@@ -210,7 +210,7 @@ public class AI_骑士向日葵ai : MonoBehaviour
 
     private bool 判断_目标判断_向日葵(Data_单位主属性 data)
     {
-        if (!(data.生命值_当前值 > 0f) || !(data != Data_主属性))
+        if (!(data.生命值_当前值 > 0f) || data == Data_主属性)
         {
             return false;
         }
@@ -224,12 +224,12 @@ public class AI_骑士向日葵ai : MonoBehaviour
         }
         if (Data_主属性.判断_当前方向 > 0f)
         {
-            if (!(data.transform.position.x <= base.transform.position.x))
+            if (!(data.transform.position.x <= transform.position.x))
             {
                 return false;
             }
         }
-        else if (!(data.transform.position.x >= base.transform.position.x))
+        else if (!(data.transform.position.x >= transform.position.x))
         {
             return false;
         }
@@ -237,7 +237,7 @@ public class AI_骑士向日葵ai : MonoBehaviour
         {
             return false;
         }
-        if (!(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 <= 7f) || Mathf.Abs(data.判断_行 - Data_主属性.判断_行) > 1)
+        if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= 7f) || Mathf.Abs(data.判断_行 - Data_主属性.判断_行) > 1)
         {
             return false;
         }
@@ -253,7 +253,7 @@ public class AI_骑士向日葵ai : MonoBehaviour
                 if (Data_主属性.判断_当前目标 != null)
                 {
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                    输出.输出_伤害(base.gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
+                    输出.输出_伤害(gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
                     输出.输出_状态(Data_主属性.判断_当前目标.gameObject, "受伤");
                 }
                 break;
@@ -264,7 +264,7 @@ public class AI_骑士向日葵ai : MonoBehaviour
                 }
                 break;
             case "DEATH":
-                Object.Destroy(base.gameObject);
+                Destroy(gameObject);
                 break;
         }
     }

@@ -65,18 +65,18 @@ public class AI_骑士豌豆ai : MonoBehaviour
         }
         if (Data_主属性.生命值_当前值 <= 0f)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 
     private void 行动_层更新()
     {
-        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(base.transform.position.y * -100f);
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * -100f);
     }
 
     private void 行动_动画更新()
     {
-        Data_主属性.transform.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+        Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
         Data_主属性.Data_Arm.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度);
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
@@ -149,11 +149,11 @@ public class AI_骑士豌豆ai : MonoBehaviour
     {
         if (Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限)
         {
-            if (Mathf.Abs(base.transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 4.5f)
+            if (Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 4.5f)
             {
                 if (Data_主属性.状态机_状态 != "attack" && Data_主属性.状态机_状态 != "dj" && Data_主属性.状态机_状态 != "spell")
                 {
-                    if (技能_间隔 >= 技能_间隔上限 && Mathf.Abs(base.transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 2.5f)
+                    if (技能_间隔 >= 技能_间隔上限 && Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 2.5f)
                     {
                         状态机_当前动画 = "";
                         Data_主属性.状态机_状态 = "dj";
@@ -187,26 +187,26 @@ public class AI_骑士豌豆ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 0 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.近战 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
         if (Data_主属性.判断_当前方向 > 0f)
         {
-            if (!(data.transform.position.x >= base.transform.position.x))
+            if (!(data.transform.position.x >= transform.position.x))
             {
                 return false;
             }
         }
-        else if (!(data.transform.position.x <= base.transform.position.x))
+        else if (!(data.transform.position.x <= transform.position.x))
         {
             return false;
         }
-        if (!(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
+        if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) || data.判断_行 != Data_主属性.判断_行)
         {
             return false;
         }
-        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 < Mathf.Abs(base.transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度))
+        if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 < Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度))
         {
             return false;
         }
@@ -227,22 +227,22 @@ public class AI_骑士豌豆ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 0 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.近战 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
         if (Data_主属性.判断_当前方向 > 0f)
         {
-            if (!(data.transform.position.x >= base.transform.position.x))
+            if (!(data.transform.position.x >= transform.position.x))
             {
                 return false;
             }
         }
-        else if (!(data.transform.position.x <= base.transform.position.x))
+        else if (!(data.transform.position.x <= transform.position.x))
         {
             return false;
         }
-        if (!(Mathf.Abs(base.transform.position.x - data.transform.position.x) - data.判断_厚度 <= 3f) || data.判断_行 != Data_主属性.判断_行)
+        if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= 3f) || data.判断_行 != Data_主属性.判断_行)
         {
             return false;
         }
@@ -251,8 +251,8 @@ public class AI_骑士豌豆ai : MonoBehaviour
 
     private void 事件响应_伤害(object[] A)
     {
-        int num = (int)A[3];
-        if (num == 2 || num == 3 || num == 1)
+        int 伤害类型 = (int)A[3];
+        if (伤害类型 == 2 || 伤害类型 == 3 || 伤害类型 == 1)
         {
             输出.输出_音效(音效_铁桶[Random.Range(0, 音效_铁桶.Count)]);
         }
@@ -264,11 +264,11 @@ public class AI_骑士豌豆ai : MonoBehaviour
         {
             case "ATTACK":
                 Data_主属性.攻击_间隔 = Data_主属性.攻击_间隔上限 * 0.5f;
-                if (Data_主属性.判断_当前目标 != null && Mathf.Abs(base.transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 4.5f)
+                if (Data_主属性.判断_当前目标 != null && Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_厚度 <= 4.5f)
                 {
                     输出.输出_音效(音效_近战[Random.Range(0, 音效_近战.Count)]);
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                    输出.输出_伤害(base.gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值 * 1.5f, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
+                    输出.输出_伤害(gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值 * 1.5f, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
                     输出.输出_状态(Data_主属性.判断_当前目标.gameObject, "受伤");
                 }
                 break;
@@ -281,13 +281,13 @@ public class AI_骑士豌豆ai : MonoBehaviour
                     Data_单位主属性 item = 存储列表[i];
                     if (item != null && 判断_目标判断_范围(item))
                     {
-                        输出.输出_伤害(base.gameObject, item.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.钝伤, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
+                        输出.输出_伤害(gameObject, item.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.钝伤, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
                         if (item.判断_体型 <= 2 && item.移动_移动速度 > 0f && !item.特性_免疫负面效果)
                         {
-                            float num2 = 5f;
-                            if (item.击退_击退距离 < num2)
+                            float 击退距离 = 5f;
+                            if (item.击退_击退距离 < 击退距离)
                             {
-                                item.击退_击退距离 = num2;
+                                item.击退_击退距离 = 击退距离;
                                 item.击退_击退方向 = Data_主属性.判断_当前方向;
                             }
                             输出.输出_状态(item.gameObject, "眩晕", 1f);
@@ -299,17 +299,17 @@ public class AI_骑士豌豆ai : MonoBehaviour
             case "SPELL":
                 Data_主属性.攻击_间隔 = Random.Range(-0.1f, 0.1f);
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                Data_子弹主属性 bulletData = Object.Instantiate(物体_子弹, base.transform.position + new Vector3((float)Data_主属性.判断_当前方向 * 1f, 0f, 0f), Quaternion.identity).GetComponent<Data_子弹主属性>();
+                Data_子弹主属性 bulletData = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.判断_当前方向 * 1f, 0f, 0f), Quaternion.identity).GetComponent<Data_子弹主属性>();
                 bulletData.判断_阵营 = Data_主属性.判断_阵营;
                 bulletData.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
                 bulletData.判断_行 = Data_主属性.判断_行;
                 bulletData.生命值_上限值 = 1f;
                 bulletData.生命值_当前值 = 1f;
-                bulletData.移动_方向 = new Vector2((float)Data_主属性.判断_当前方向, 0f);
+                bulletData.移动_方向 = new Vector2(Data_主属性.判断_当前方向, 0f);
                 bulletData.移动_移动速度 = 16f;
                 bulletData.判断_高度 = 1.5f;
                 bulletData.碰撞_碰撞箱上位置 = bulletData.transform.position.x;
-                bulletData.transform.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸) * 1.25f;
+                bulletData.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸) * 1.25f;
                 break;
             case "ATTACK_END":
                 if (Data_主属性.状态机_状态 == "attack")
@@ -324,7 +324,7 @@ public class AI_骑士豌豆ai : MonoBehaviour
                 Data_主属性.状态机_状态 = "stand";
                 break;
             case "DEATH":
-                Object.Destroy(base.gameObject);
+                Destroy(gameObject);
                 break;
         }
     }
