@@ -131,8 +131,8 @@ public class AI_Z科技旗帜ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int 随机值 = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 随机值, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            int 动画_等级 = 0;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 动画_等级, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         if (Data_主属性.状态机_状态 == "stand")

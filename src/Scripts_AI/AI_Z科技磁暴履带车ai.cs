@@ -113,8 +113,8 @@ public class AI_Z科技磁暴履带车ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int 随机值 = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 随机值, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            int 动画_等级 = 0;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 动画_等级, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         if (Data_主属性.状态机_状态 == "stand" || Data_主属性.状态机_状态 == "stand_bt")
@@ -224,14 +224,14 @@ public class AI_Z科技磁暴履带车ai : MonoBehaviour
         // 老的目标判断
         if (Data_主属性.判断_行 != 0)
         {
-            List<Data_单位主属性> List0 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
-            for (int i = 0; i < List0.Count; i++)
+            List<Data_单位主属性> 存储列表 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
+            for (int i = 0; i < 存储列表.Count; i++)
             {
-                if (List0[i] != null)
+                if (存储列表[i] != null)
                 {
-                    if (判断_目标判断(List0[i]) == true)
+                    if (判断_目标判断(存储列表[i]) == true)
                     {
-                        Data_主属性.判断_当前目标 = List0[i];
+                        Data_主属性.判断_当前目标 = 存储列表[i];
                     }
                 }
             }
@@ -436,16 +436,16 @@ public class AI_Z科技磁暴履带车ai : MonoBehaviour
                             子弹_数据1.transform.localScale = new Vector3(1, Vector2.Distance(目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0), (transform.position + new Vector3(0, 2.6f * Data_主属性.属性修正_尺寸, 0))) / 3.8f, 1);
 
                             // 生成特效
-                            GameObject 特效_数据1 = Instantiate(物体_特效, 目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0), Quaternion.identity);
+                            Instantiate(物体_特效, 目标集_数据[i].transform.position + new Vector3(0, 目标集_数据[i].判断_身高, 0), Quaternion.identity);
 
                             // 施加伤害
-                            bool boo = false;
+                            bool 防具已结算 = false;
                             if (目标集_数据[i].防具_特性_仅前端保护 || 目标集_数据[i].防具_特性_仅局部保护)
                             {
-                                boo = true;
+                                防具已结算 = true;
                                 输出.输出_防具伤害(gameObject, 目标集_数据[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.元素, 伤害_属性类型.闪电, 伤害_弹药类型.特殊弹药);
                             }
-                            输出.输出_伤害(gameObject, 目标集_数据[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.元素, 伤害_属性类型.闪电, 伤害_弹药类型.特殊弹药, boo);
+                            输出.输出_伤害(gameObject, 目标集_数据[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.元素, 伤害_属性类型.闪电, 伤害_弹药类型.特殊弹药, 防具已结算);
                             // 施加状态
                             输出.输出_状态(目标集_数据[i].gameObject, "受伤", 0.1f);
                             if (目标集_数据[i].判断_Boss == false)

@@ -17,10 +17,10 @@ public class AI_豌豆射手ai : MonoBehaviour
 
 	private void Start()
 	{
-		Mannger_游戏管理器 g = Mannger_游戏管理器.GetMannger;
-		InvokeRepeating("行动_目标集判断", g.检测_时间点, g.检测_时间间隔);
-		g.检测_时间点 += Time.deltaTime;
-		if (g.检测_时间点 > g.检测_时间上限) { g.检测_时间点 = 0; }
+		Mannger_游戏管理器 游戏管理器 = Mannger_游戏管理器.GetMannger;
+		InvokeRepeating("行动_目标集判断", 游戏管理器.检测_时间点, 游戏管理器.检测_时间间隔);
+		游戏管理器.检测_时间点 += Time.deltaTime;
+		if (游戏管理器.检测_时间点 > 游戏管理器.检测_时间上限) { 游戏管理器.检测_时间点 = 0; }
 		Data_主属性.状态机_状态 = "stand";
 		Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
 		Update();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Random = UnityEngine.Random;
 
 public class Data_前进波数限制 : MonoBehaviour
 {
